@@ -1,0 +1,1010 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Security.AccessControl;
+
+partial class EmEngine : IDisposable
+{
+    // Data members
+    unsafe public NEMStreamStructure*[] PPMR_med;
+    unsafe public NEMStreamStructure*[] PPMQ_med;
+    unsafe public NEMStreamStructure*[] PPMR_top;
+    unsafe public NEMStreamStructure*[] PPMQ_top;
+    public SByte[] PPMR_num;
+    public SByte[] PPMQ_num;
+    public int num_frequencies;
+    public int ListStart;
+    public int ListEnd;
+    public int ListRemove;
+    public int ListAdd;
+    public int RtbEnd;
+    public int cur_entries;
+    public uint Prev_mdTime;
+    public uint SampleCount;
+    public uint PreSampleCount;
+    public int skippedBytes;
+    public int Mark;
+    public bool GPSSurvey;
+    public int GPSSynced;
+    public bool ExcludePaused;
+    public bool ExportAll;
+    public bool StarBlankGPS;
+    public bool Packet_Debug;
+    public bool Paused;
+    public bool OutputLatLong;
+    public bool OutputConductivity;
+    public bool FilterGeology;
+    public bool FilterGeologyRollup;
+    public int GeologyFilterSize;
+    public bool OutputInversion;
+    public bool SupressEMData;
+    public uint CurLine;
+    public uint LineDepth;
+    public uint FirstLine;
+    public float Temperature;
+    unsafe public GPSData* prior;
+    unsafe public GPSData* latest;
+    // The list of samples
+    unsafe public NEMStreamStructure*[] EMStream;
+    unsafe public FrequencyStructure* FreqDescriptor;
+    public int priorLine;
+    public bool ConsoleInfo;
+    public String DSPCOM_Serial;
+    public String DSPCOM_DevName;
+    public String DSPCOM_FWVersion;
+
+    public String FileStatistics;
+    public int errorCount;
+    public int GPSSamples;
+    public uint LastTime;
+    public UInt32 first_mdtime;
+    public UInt32 last_mdtime;
+    public UInt32 first_GPS_time;
+    public UInt32 last_GPS_time;
+
+    // ==============
+    public String FetchTime()
+    {
+        UInt32 total_sec;
+        UInt32 remainder;
+        UInt32 calc_time;
+
+        String format;
+        String I_strg;
+
+        format = "";
+
+        if (first_GPS_time != 0)
+        {
+            I_strg = "Time:" + (first_GPS_time / 10000);
+            I_strg = I_strg + String.Format(":{0:00}-", ((first_GPS_time / 100) % 100));
+            format = format + I_strg;
+        }
+        else
+        {
+            if (first_mdtime != 0)
+            {
+                total_sec = first_mdtime / 10000;
+                remainder = total_sec / 60;
+                calc_time = total_sec + (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * 100 - (remainder * 60));
+                first_mdtime = calc_time;
+                I_strg = "Time:" + (first_mdtime / 10000);
+                I_strg = I_strg + String.Format(":{0:00}-", ((first_mdtime / 100) % 100));
+                format = format + I_strg;
+            }
+        }
+
+        if (last_mdtime != 0)
+        {
+            total_sec = last_mdtime / 10000;
+            remainder = total_sec / 60;
+            calc_time = total_sec + (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * 100 - (remainder * 60));
+            last_mdtime = calc_time;
+            I_strg = (last_mdtime / 10000).ToString();
+            I_strg = I_strg + String.Format(":{0:00},", ((last_mdtime / 100) % 100));
+            format = format + I_strg;
+        }
+
+
+        GC.KeepAlive(this);   // sigh 
+        return format;
+    }
+    //--------------------------------------------------
+    public UInt32 toTime(UInt32 ms)
+    {
+        UInt32 total_sec;
+        UInt32 remainder;
+
+        total_sec = ms / 10000;
+        remainder = total_sec / 60;
+
+        return (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * (100)) - (remainder * 60) + total_sec;
+    }
+    //--------------------------------------------------
+    public int ListSize(int start, int end)
+    {
+        if (end < start)
+        {
+            return end - start + 4000;
+        }
+        else
+        {
+            return end - start;
+        }
+    }
+    //--------------------------------------------------
+    public int ListRemoveSize()
+    {
+        if (ListStart < ListRemove)
+        {
+            return ListStart - ListRemove + 4000;
+        }
+        else
+        {
+            return ListStart - ListRemove;
+        }
+    }
+    //--------------------------------------------------
+
+    public int ListAddSize()
+    {
+        if (ListAdd < ListStart)
+        {
+            return ListAdd - ListStart + 4000;
+        }
+        else
+        {
+            return ListAdd - ListStart;
+        }
+    }
+    //---------------------------------------------------
+    unsafe public void shiftBuffer(Byte* a, int position)
+    {
+        for (int count = 256 - position; count > 0; --count)
+        {
+            *a = (Byte)(*(a + position));
+            a++;
+        }
+    }
+    //===================================================
+    unsafe public int FindPacket(Byte* a, Byte* b, uint* LineLengths, StreamWriter csv, StreamWriter txt, StreamWriter debug, CGPS convertGPS)
+    {
+        if (*a != 0x47)
+        {
+            return 0;
+        }
+        if (CheckSum((ushort*)a) != 0)
+        {
+            if (Packet_Debug && skippedBytes == 0)
+            {
+                debug.Write("Checksum:{0}:", CheckSum((ushort*)a));
+            }
+            GC.KeepAlive(this);
+            return 0;
+        }
+
+        if (skippedBytes != 0)
+        {
+            if (Packet_Debug)
+            {
+                debug.WriteLine(" {0} Unusable Bytes", skippedBytes);
+            }
+        }
+        if (skippedBytes != 0)
+        {
+            errorCount++;
+        }
+
+        switch (*((Byte*)a + 3))
+        {
+            case 5:
+                CurLine = (uint)*(int*)((Byte*)a + 12);
+                LineDepth = 0;
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_LINE_CODE:{1}", *(((byte*)a) + 1), CurLine);
+                }
+                break;
+
+            case 6:
+                Mark = *(int*)((Byte*)a + 8);
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_FID_CODE:{1}", *(((byte*)a) + 1), Mark);
+                }
+                break;
+
+            case 20:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_HW_CODE", *(((byte*)a) + 1));
+                }
+                break;
+
+            case 22:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_OPER_CODE", *(((byte*)a) + 1));
+                }
+                break;
+
+            case 24:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_EMBASE_CODE", *(((byte*)a) + 1));
+                }
+                break;
+
+            case 26:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_FREQS_CODE_OLD:{1}", *(((byte*)a) + 1), *(((Byte*)FreqDescriptor) + 1));
+                }
+                break;
+
+            case 32:
+                int noOfBytes = EMPacket(a, csv,LineLengths);
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_NEM_DATA:{1}", *(((byte*)a) + 1), noOfBytes);
+                }
+                break;
+
+            case 34:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_RT_DATA ", *(((byte*)a) + 1));
+                }
+                RTPacket(a, b, csv, txt, convertGPS);
+                break;
+
+            case 53:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.Write("{0}:DSPCOM_VERSION_DATA ", *(((byte*)a) + 1));
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("#sn: " + DSPCOM_Serial + " fw: " + DSPCOM_FWVersion);
+                }
+                break;
+
+            case 56:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_FREQS_CODE:{1}", *(((byte*)a) + 1), *(((Byte*)FreqDescriptor) + 1));
+                }
+                break;
+
+            case 64:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:DSPCOM_CORRS_CODE", *(((byte*)a) + 1));
+                }
+                break;
+
+            case 80:
+                // This is the TacNew packet. Calculate the number of bytes used in the TAC Stream
+                NewTacPacket(a, csv,  LineLengths,debug);
+
+                break;
+
+            case 81: break;
+
+            default:
+                if (Packet_Debug)
+                {
+                    printPacket(a, debug);
+                }
+                if (Packet_Debug)
+                {
+                    debug.WriteLine("{0}:Unprocessed Packet Code 0x{1:X}", *(((byte*)a) + 1), *(((Byte*)a) + 3));
+                }
+                break;
+        }
+
+        skippedBytes = 0;
+        return *(((Byte*)a) + 1);
+    }
+    //---------------------------------------------------
+    unsafe public SByte freqPacketDepricated(Byte* a)
+    {
+        *((byte*)FreqDescriptor) = (byte)(*((SByte*)a + 8));
+        *(((Byte*)FreqDescriptor) + 1) = (byte)(*((SByte*)a + 9));
+        *(((Byte*)FreqDescriptor) + 3) = (byte)(*((SByte*)a + 10));
+        *(((Byte*)FreqDescriptor) + 4) = (byte)(*((SByte*)a + 11));
+        *(((SByte*)FreqDescriptor) + 2) = 0;
+
+        FrequencyStructure* ptr_result = FreqDescriptor;
+        byte numFreq = *(((Byte*)ptr_result) + 4);
+        if (numFreq > 25)
+        {
+            return 0;
+        }
+        for (int counter = 6; numFreq > 0; numFreq--)
+        {
+            *((ushort*)((Byte*)ptr_result + counter)) = (ushort)(*((Int16*)((Byte*)a + 6 + counter)));
+            counter += 2;
+            ptr_result = FreqDescriptor;
+        }
+        if (OutputConductivity == true)
+        {
+            ptr_result = FreqDescriptor;
+            Module1.TAC_Setup(*(((Byte*)ptr_result) + 1), (UInt16*)((Byte*)ptr_result + 6), *(((Byte*)ptr_result) + 3));
+        }
+        GC.KeepAlive(this);   // sigh 
+        return 0;
+    }
+    //---------------------------------------
+    unsafe public SByte freqPacket(Byte* a)
+    {
+        *(((Byte*)FreqDescriptor) + 1) = (byte)(*((SByte*)a + 8));
+        *(((Byte*)FreqDescriptor) + 3) = (byte)(*((SByte*)a + 9));
+        *(((Byte*)FreqDescriptor) + 2) = (byte)(*((SByte*)a + 10));
+        *(((Byte*)FreqDescriptor) + 4) = (byte)(*((SByte*)a + 11));
+
+        FrequencyStructure* ptr_result = FreqDescriptor;
+        byte numFreq = *(((Byte*)ptr_result) + 1);
+        if (numFreq > 25)
+        {
+            return 0;
+        }
+        for (int counter = 6; numFreq > 0; --numFreq)
+        {
+            *((ushort*)((Byte*)ptr_result + counter)) = (ushort)(*((Int16*)(counter + ((Byte*)a + 10))));
+            counter += 2;
+            ptr_result = FreqDescriptor;
+        }
+        if (OutputConductivity == true)
+        {
+            ptr_result = FreqDescriptor;
+            byte nfreq = *(((Byte*)ptr_result) + 1);
+            byte baseval = *(((Byte*)ptr_result) + 3);
+            Module1.TAC_Setup(nfreq, (UInt16*)((Byte*)ptr_result + 6), baseval);
+        }
+        GC.KeepAlive(this);   // sigh 
+        return 0;
+    }
+
+    //-------------------------------------
+    unsafe public int PreRunPacket(Byte* a, Byte* b, uint* LineLengths, CGPS convertGPS)
+    {
+        uint temp_line;
+        int temp;
+        uint line_number;
+        if (*a != 0x47)
+        {
+            return 0;
+        }
+        if (CheckSum((ushort*)a) != 0)
+        {
+            return 0;
+        }
+        if (skippedBytes != 0)
+        {
+            errorCount++;
+        }
+        switch (*((Byte*)a + 3))
+        {
+            case 26:
+                freqPacketDepricated(a);
+                break;
+
+            case 27:
+                break;
+
+            case 28:
+                break;
+
+            case 29:
+                break;
+
+            case 30:
+                break;
+
+            case 31:
+                break;
+
+            case 32:
+                PreSampleCount++;
+                temp_line = (uint)(*(int*)((Byte*)a + 8));
+                LastTime = temp_line;
+                if (first_mdtime == 0)
+                {
+                    first_mdtime = temp_line;
+                }
+                last_mdtime = (UInt32)LastTime;
+                temp = *((Byte*)a + 23);
+                if (temp != 0)
+                {
+                    CurLine = (uint)*(((byte*)a) + 22);
+                    num_frequencies = temp;
+                }
+                line_number = CurLine;
+                if (line_number < 200)
+                {
+                    *((int*)LineLengths + line_number) += 1;
+                }
+                break;
+
+            case 33:
+                break;
+
+            case 34:
+                if (GPSSurvey && convertGPS.UTMZoneSet == false)
+                {
+                    RTLockPacket(a, b, convertGPS);
+                }
+                GPSSamples++;
+                break;
+
+            case 35:
+                break;
+
+            case 36:
+                break;
+
+            case 37:
+                break;
+
+            case 38:
+                break;
+
+            case 39:
+                break;
+
+            case 40:
+                break;
+
+            case 41:
+                break;
+
+            case 42:
+                break;
+
+            case 43:
+                break;
+
+            case 44:
+                break;
+
+            case 45:
+                break;
+
+            case 46:
+                break;
+
+            case 47:
+                break;
+
+            case 48:
+                break;
+
+            case 49:
+                break;
+
+            case 50:
+                break;
+
+            case 51:
+                break;
+
+            case 52:
+                break;
+
+            case 53:
+                consolePacket(a);
+                break;
+
+            case 54:
+                break;
+
+            case 55:
+                break;
+
+            case 56:
+                freqPacket(a);
+                break;
+
+            case 57:
+                break;
+
+            case 58:
+                break;
+
+            case 59:
+                break;
+
+            case 60:
+                break;
+
+            case 61:
+                break;
+
+            case 62:
+                break;
+
+            case 63:
+                break;
+
+            case 64:
+                break;
+
+            case 65:
+                break;
+
+            case 66:
+                break;
+
+            case 67:
+                break;
+
+            case 68:
+                break;
+
+            case 69:
+                break;
+
+            case 70:
+                break;
+
+            case 71:
+                break;
+
+            case 72:
+                break;
+
+            case 73:
+                break;
+
+            case 74:
+                break;
+
+            case 75:
+                break;
+
+            case 76:
+                break;
+
+            case 77:
+                break;
+
+            case 78:
+                break;
+
+            case 79:
+                break;
+
+            case 80:
+                PreSampleCount++;
+                temp_line = (uint)(*(int*)((Byte*)a + 8));
+                LastTime = temp_line;
+                if (first_mdtime == 0)
+                {
+                    first_mdtime = temp_line;
+                }
+                last_mdtime = (UInt32)LastTime;
+                temp = *((Byte*)a + 31);
+                if (temp != 0)
+                {
+                    num_frequencies = temp;
+                    CurLine = (uint)*(((Byte*)a) + 30);
+                }
+                line_number = CurLine;
+                if (line_number < 200)
+                {
+                    *((int*)LineLengths + line_number) += 1;
+                }
+                break;
+        }
+        skippedBytes = 0;
+        return *(((Byte*)a) + 1); ;
+    }
+    //---------------------------------------------------
+    unsafe public void OutputInversionData(StreamWriter csv)
+    {
+        int temp;
+        csv.Write(String.Format("NGEM={0},NFREQ={1},NLAY={2}\ndaFREQ ", Module1.NGEM, Module1.NFREQ, Module1.NLAY));
+
+        temp = 0;
+        if (0 < Module1.NFREQ)
+        {
+            do
+            {
+                csv.Write(String.Format("{0},", Module1.daFREQ[temp * sizeof(double) / 8]));
+                temp++;
+            } while (temp < Module1.NFREQ);
+        }
+        csv.Write("\nCOILGEO ");
+
+        temp = 0;
+        do
+        {
+            csv.Write(String.Format("{0},", Module1.COILGEO[temp / 8]));
+            temp = temp + sizeof(double);
+        } while (temp < (5 * sizeof(double)));
+        csv.Write("\nPARM ");
+        temp = 0;
+        if (0 < (Module1.NLAY * 4))
+        {
+            do
+            {
+                csv.Write(String.Format("{0},", Module1.PARM[temp * sizeof(double) / 8]));
+                temp++;
+            } while (temp < (Module1.NLAY * 4));
+        }
+        csv.Write(("\nPARW "));
+        temp = 0;
+        if (0 < (Module1.NLAY * 4))
+        {
+            do
+            {
+                csv.Write(String.Format("{0},", Module1.PARW[temp * sizeof(double) / 8]));
+                temp++;
+            } while (temp < (Module1.NLAY * 4));
+        }
+        csv.Write(("\nPPMR "));
+        temp = 0;
+        if (0 < Module1.NFREQ)
+        {
+            do
+            {
+                csv.Write(String.Format("{0},", Module1.PPMR[temp * sizeof(double) / 8]));
+                temp++;
+            } while (temp < Module1.NFREQ);
+        }
+        csv.Write(("\nPPMQ "));
+        temp = 0;
+        if (0 < Module1.NFREQ)
+        {
+            do
+            {
+                csv.Write(String.Format("{0},", Module1.PPMQ[temp * sizeof(double) / 8]));
+                temp++;
+            } while (temp < Module1.NFREQ);
+        }
+        csv.Write(("\nDATAW "));
+        temp = 0;
+        if (0 < (Module1.NFREQ * 2))
+        {
+            do
+            {
+                csv.Write(String.Format("{0},", Module1.DATAW[temp * sizeof(double) / 8]));
+                temp++;
+            } while (temp < (Module1.NFREQ * 2));
+        }
+        csv.Write(String.Format("\nERRPER={0},IREP={1},IOUT={2}\n", Module1.ERRPER, Module1.IREP, Module1.IOUT));
+        GC.KeepAlive(this);   // sigh
+    }
+    //--------------------------------------------------
+    unsafe public void LinePacket(Byte* a)
+    {
+        CurLine = (UInt32)(*(int*)((Byte*)a + 12));
+
+        LineDepth = 0;
+    }
+    unsafe public void MarkPacket(Byte* a)
+    {
+        Mark = (*(int*)((Byte*)a + 8));
+    }
+    unsafe public void TempPacket(Byte* a)
+    {
+    }
+    // This function is only valid if ListEnd-1 has valid time (99% GPS)...true by construction of proc list.
+    [return: MarshalAs(UnmanagedType.U1)]
+    bool TestProcessList()
+    {
+        //Used to test the size of the Processing list during Rollup mode processing
+        if (true == FilterGeology)
+        {
+            if (FilterGeologyRollup == false)
+            {
+                int q = ListTimeSeparation(ListEnd - 1, ListStart);
+                if (q >= GeologyFilterSize)
+                {
+                    return true;
+                }
+                if (q <= 0)
+                {
+                    if ((ListEnd - ListStart < 0 ? ListEnd - ListStart + 4000 : ListEnd - ListStart) > (int)1500)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+        return true;
+    }
+    //-----------------------------------------------------------
+    [return: MarshalAs(UnmanagedType.U1)]
+    bool TestAddList()
+    {
+        //Used to test the size of the add list during Rollup mode processing
+        if ((ListAdd - ListStart < 0 ? ListAdd - ListStart + 4000 : ListAdd - ListStart) <= 0)
+        {
+            return (true);
+        }
+        int q = ListTimeSeparation(ListAdd - 1, ListStart);
+        if (q < 0)
+        {
+            return (false);
+        }
+        if (q < GeologyFilterSize)
+        {
+            if ((ListAdd - ListStart < 0 ? ListAdd - ListStart + 4000 : ListAdd - ListStart) < (int)1500)
+            {
+                return (true);
+            }
+        }
+        return false;
+    }
+    //--------------------------------------------------
+    [return: MarshalAs(UnmanagedType.U1)]
+    bool TestRemoveList()
+    {
+        //Used to test the size of the remove list during Rollup processing
+        if ((ListStart - ListRemove < 0 ? ListStart - ListRemove + 4000 : ListStart - ListRemove) >= (int)1500)
+        {
+            return true;
+        }
+        int q = ListTimeSeparation(ListStart - 1, ListRemove);
+        if (q >= GeologyFilterSize)
+        {
+            return true;
+        }
+        if (q < 0)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    //--------------------------------------------------
+    // Byte-by-byte conversion to double 
+    unsafe private double strToDouble(Byte* a, int* position)
+    {
+        double result;
+        Byte ch;
+        double temp = 0;
+        result = 1;
+        double pos = 10;
+        int next;
+        SByte exit;
+        for (exit = 0; exit == 0; )
+        {
+            next = *position;
+            ch = (Byte)(*(next + a));
+            if (ch != '-')
+            {
+                if (ch == '.')
+                {
+                    result = 0.1;
+                    pos = 1;
+                }
+                else if ((Byte)(ch + '\xd0') <= 9)
+                {
+                    temp = ((ch - 48) * result + pos * temp);
+                    if (result != 1)
+                    {
+                        result = result / 10;
+                    }
+                }
+                else
+                {
+                    exit = 1;
+                }
+            }
+            next++;
+            *position = next;
+            exit = (SByte)((next < 256 && exit == 0) ? 0 : 1);
+        }                       /* for(exit = 0; exit == 0;) */
+        return temp;
+    }
+    //--------------------------------------------------
+    // Byte-by-byte conversion to int
+    unsafe private int strToNum(Byte* a, int* position)
+    {
+        SByte ch;
+        int temp = 0;
+        int next;
+        SByte exit = 0;
+        for (; exit == 0;)
+        {
+            next = *position;
+            ch = (SByte)(*(next + a));
+            if (ch != '-')
+            {
+                if ((Byte)(ch + '\xd0') <= 9)
+                {
+                    temp = ch + temp * 10 - 48;
+                }
+                else
+                {
+                    exit = 1;
+                }
+            }
+            next++;
+            *position = next;
+            exit = (SByte)((next < 256 && exit == 0) ? 0 : 1);
+        }
+        return temp;
+    }
+    //--------------------------------------------------
+    // Byte-by-byte cionversion to hex
+    unsafe private int strToHex(Byte* a, int* position)
+    {
+        int temp = 0;
+        uint count;
+        SByte ch;
+        Byte* ptr = (Byte*)(*position + a);
+        for (count = 2; count > 0; count-- )
+        {
+            ch = (SByte)(*ptr);
+            if (ch != '-')
+            {
+                if ((Byte)(ch + '\xd0') <= 9)
+                {
+                    temp = (temp - 3) * 16 + ch;
+                }
+                else if ((Byte)(ch + 191) <= 5)
+                {
+                    temp = ch + temp * 16 - 55;
+                }
+                else
+                {
+                    temp = temp * 16;
+                }
+
+            }
+            ptr++;
+        }
+        return temp;
+    }
+    //--------------------------------------------------
+    // Checks the packet to make sure it was copied correctly. If not enough header bytes are skipped,
+    // previous bytes from the data field are used to calculate the checksum. 
+    unsafe private UInt16 CheckSum(UInt16* a)
+    {
+        UInt32 result;
+        int count;
+        uint high;
+        int length = (int)(*a >> 9);
+        if (*(a + 3) == 0)
+        {
+            return 0;
+        }
+        high = 0;
+        uint low = 0;
+        for (count = 0; count < length - 1; count += 2)
+        {
+            high += (*(a + count));
+            low += (*(a + count + 1));
+        }
+        result = 0;
+        if (count < length)
+        {
+            result = (*(a + count));
+        }
+        result = (uint)(low + high + result);
+        uint result1 = (result >> 16);
+        if (0 != result1)
+        {
+            do
+            {
+                result = (uint)(result & 0xffff) + result1;
+                result1 = result >> 16;
+            }
+            while (0 != result1);
+        }
+        return (UInt16)~result;
+    }
+    //-------------------------------------------
+
+    unsafe private void printPacket(Byte* a, StreamWriter txt)
+    {
+        if (Packet_Debug)
+        {
+            txt.Write(" { ");
+        }
+        for (int position = 0; position < 8; position++)
+        {
+            if (Packet_Debug)
+            {
+                txt.Write(String.Format("{0,2:X} ", *(a + position)));
+            }
+        }
+        if (Packet_Debug)
+        {
+            txt.Write(" }  ");
+        }
+        GC.KeepAlive(this);   // sigh
+    }
+    //----------------------------------
+
+    unsafe private void cycleGPS()
+    {
+        Byte* source = (Byte*)latest;
+        Byte* target = (Byte*)prior;
+        *(double*)target = *(double*)source;
+        *(int*)(target + 8) = *(int*)(source + 8);
+        *(double*)(target + 16) = *(double*)(source + 16);
+        *(SByte*)(target + 24) = *(SByte*)(source + 24);
+        *(double*)(target + 32) = *(double*)(source + 32);
+        *(SByte*)(target + 40) = *(SByte*)(source + 40);
+        *(SByte*)(target + 41) = *(SByte*)(source + 41);
+        *(SByte*)(target + 42) = *(SByte*)(source + 42);
+        *(double*)(target + 48) = *(double*)(source + 48);
+        *(double*)(target + 56) = *(double*)(source + 56);
+        *(SByte*)(target + 64) = *(SByte*)(source + 64);
+        *(double*)(target + 72) = *(double*)(source + 72);
+        *(SByte*)(target + 80) = *(SByte*)(source + 80);
+        *(double*)(target + 88) = *(double*)(source + 88);
+        *(int*)(target + 96) = *(int*)(source + 96);
+        *(int*)(target + 100) = *(int*)(source + 100);
+        *(double*)(target + 112) = *(double*)(source + 112);
+        *(double*)(target + 104) = *(double*)(source + 104);
+    }
+    #region "IDisposable Support"
+
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
+    {
+        if (disposing)
+        {
+            This_Dtor();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+        GC.KeepAlive(this);
+    }
+    #endregion
+}
