@@ -249,12 +249,11 @@ namespace GemExport
                     this.TextBoxFile.Text = this.openFileDialog1.FileName;
                     this.toolStripStatusLabel1.Text = "Ready to Export";
                     string fullpath = this.openFileDialog1.FileName;
-                    // Strips the file name but keeps the trailing backslash. Example:
-                    // "C:\data\run.gpx" has length 15 and its last backslash at 7, so reverse_1 =
-                    // 1 - 15 + 7 = -7 and Substring(0, 8) gives "C:\data\". A path with no
-                    // backslash gives LastIndexOf = -1, so the length becomes 0 and the directory
-                    // becomes "".
-                    int reverse_1 = 1 - fullpath.Length + fullpath.LastIndexOf("\\");
+                    // Strips the file name but keeps the trailing directory separator of the
+                    // platform. Example: "C:\data\run.gpx" has length 15 and its last separator at
+                    // 7, so reverse_1 = 1 - 15 + 7 = -7 and Substring(0, 8) gives "C:\data\". A path
+                    // with no separator gives LastIndexOf = -1, so the directory becomes "".
+                    int reverse_1 = 1 - fullpath.Length + fullpath.LastIndexOf(Path.DirectorySeparatorChar);
                     this.WorkingDirectory = fullpath.Substring(0, fullpath.Length + reverse_1);
                 }
                 else
@@ -312,6 +311,7 @@ namespace GemExport
                             this.buttonProcess.Text = "Abort Export";
                             this.backgroundWorker1.RunWorkerAsync();
                             this.buttonFileOpen.Enabled = false;
+                            this.GroupInversion.Enabled = false;
                         }
                         else
                         {
@@ -329,6 +329,7 @@ namespace GemExport
                     // InversionConfig. CheckConfig alone gates this path.
                     this.buttonProcess.Text = "Abort Export";
                     this.buttonFileOpen.Enabled = false;
+                    this.GroupInversion.Enabled = false;
                     this.backgroundWorker1.RunWorkerAsync();
                 }
             }
