@@ -112,28 +112,53 @@ namespace GemExport.Tests
     {
         public readonly MainForm Form;
 
+        // Mono's Windows Forms keeps one UI thread for the process, so every test runs on it.
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> Tests = StartUiThread();
+
+        private static System.Collections.Concurrent.BlockingCollection<Action> StartUiThread()
+        {
+            var queue = new System.Collections.Concurrent.BlockingCollection<Action>();
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action test in queue.GetConsumingEnumerable())
+                {
+                    test();
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return queue;
+        }
+
         public static void Run(Action<Window> test)
         {
             Exception failure = null;
-            Thread thread = new Thread(() =>
+            using (ManualResetEvent done = new ManualResetEvent(false))
             {
-                try
+                Tests.Add(() =>
                 {
-                    // Module1 starts anew as in a new run of the program.
-                    typeof(Module1).TypeInitializer.Invoke(null, null);
-                    using (Window window = new Window())
+                    try
                     {
-                        test(window);
+                        // Module1 starts anew as in a new run of the program.
+                        foreach (FieldInfo field in typeof(Module1).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+                        {
+                            field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                        }
+                        typeof(Module1).TypeInitializer.Invoke(null, null);
+                        using (Window window = new Window())
+                        {
+                            test(window);
+                        }
                     }
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                    catch (Exception e)
+                    {
+                        failure = e;
+                    }
+                    done.Set();
+                });
+                done.WaitOne();
+            }
             if (failure != null)
             {
                 throw new Exception(failure.Message, failure);
@@ -152,9 +177,9 @@ namespace GemExport.Tests
             return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
         }
 
-        public void Click(string button)
+        public void Click(string control)
         {
-            Get<Button>(button).PerformClick();
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Get<Control>(control), new object[] { EventArgs.Empty });
             Application.DoEvents();
         }
 
