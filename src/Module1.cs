@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Numerics;
 using System.Windows.Forms;
 
@@ -263,10 +264,12 @@ static class Module1
                     damped[p, p] += damping * (normal[p, p] + 1e-12);
                 }
                 double[] delta = Solve(damped, (double[])gradient.Clone());
+                // A step changes no parameter by more than a factor e.
+                double longest = Math.Max(1, delta.Max(d => Math.Abs(d)));
                 trialLogs = new double[n];
                 for (int p = 0; p < n; p++)
                 {
-                    trialLogs[p] = logs[p] + delta[p];
+                    trialLogs[p] = logs[p] + delta[p] / longest;
                 }
                 trialResidual = Residuals(Model(trialLogs, free));
                 trialError = SumOfSquares(trialResidual);
