@@ -113,9 +113,11 @@ namespace GemExport.Tests
                 w.Get<Button>("buttonProcess").Enabled = true;
                 w.Click("buttonProcess");
                 Assert.Equal("Abort Export", w.Get<Button>("buttonProcess").Text);
-                while (!w.Status.StartsWith("Exporting 6"))
+                int percent = 0;
+                while (w.Form.backgroundWorker1.IsBusy && percent < 55)
                 {
                     Application.DoEvents();
+                    int.TryParse(w.Status.Replace("Exporting ", "").TrimEnd('%'), out percent);
                 }
                 w.Click("buttonProcess");
                 w.Wait();
