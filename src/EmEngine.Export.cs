@@ -490,7 +490,7 @@ partial class EmEngine
     }
 
     // Makes the engine ready for the second pass over the file.
-    unsafe public void Rewind()
+    public void Rewind()
     {
         CurLine = 0;
         LineDepth = 0;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Numerics;
 using System.Windows.Forms;
@@ -101,8 +102,8 @@ static class Module1
         double[] gaussWeight = { 0.3478548451374538, 0.6521451548625461, 0.6521451548625461, 0.3478548451374538 };
         double width = 0.5 / s;
         double last = h > 0 ? Math.Min(15 / h, 300 / s) : 300 / s;
-        var nodes = new System.Collections.Generic.List<double>();
-        var weights = new System.Collections.Generic.List<double>();
+        var nodes = new List<double>();
+        var weights = new List<double>();
         // Panels double in width from 1e-6 up to the panel width, then keep it up to the end.
         for (double low = 1e-6; low < last; )
         {
@@ -201,7 +202,7 @@ static class Module1
     // IOUT is 1 when the misfit stopped improving before the iteration limit.
     public static void Invert()
     {
-        var freeList = new System.Collections.Generic.List<int>();
+        var freeList = new List<int>();
         for (int i = 0; i < 2 * NLAY - 1; i++)
         {
             if (PARW[i] != 0)
