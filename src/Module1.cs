@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Numerics;
 using System.Windows.Forms;
 
@@ -266,11 +265,10 @@ static class Module1
                 }
                 double[] delta = Solve(damped, (double[])gradient.Clone());
                 // A step changes no parameter by more than a factor e.
-                double longest = Math.Max(1, delta.Max(d => Math.Abs(d)));
                 trialLogs = new double[n];
                 for (int p = 0; p < n; p++)
                 {
-                    trialLogs[p] = logs[p] + delta[p] / longest;
+                    trialLogs[p] = logs[p] + Math.Max(-1, Math.Min(1, delta[p]));
                 }
                 trialResidual = Residuals(Model(trialLogs, free));
                 trialError = SumOfSquares(trialResidual);

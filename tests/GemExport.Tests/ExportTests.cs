@@ -11,7 +11,7 @@ namespace GemExport.Tests
         // corrupt bytes between the packets.
         private static string Survey()
         {
-            Gpx file = new Gpx().Version("SN123", "1.2.3", "GEM2").Freqs(10, 45, 300);
+            Gpx file = new Gpx().Version("SN123", "1.2.3", "Sensor").Freqs(10, 45, 300);
             file.Raw(0x12, 0x47, 0x20, 0xaa, 0x55, 0x01, 0x02, 0x03);
             for (int n = 0; n < 9; n++)
             {

@@ -37,11 +37,12 @@ namespace GemExport.Tests
             Assert.Equal(same[1], twoLayers[1], Math.Abs(same[1]) * 1e-9);
         }
 
-        // Samples made with the forward model from 100 ohm-m over 10 ohm-m, top layer 2 m.
-        private static string LayeredEarth(int orientation)
+        // Samples made with the forward model, by default from 100 ohm-m over 10 ohm-m, top layer 2 m.
+        private static string LayeredEarth(int orientation, int layers = 2, params double[] model)
         {
+            model = model.Length > 0 ? model : new double[] { 100, 10, 2, 0, 0, 0, 0, 0 };
             Gpx file = new Gpx().Freqs(100, Frequencies);
-            float[] iq = Frequencies.SelectMany(f => Response(new double[] { 100, 10, 2, 0, 0, 0, 0, 0 }, 2, orientation, 100 * f)).Select(v => (float)v).ToArray();
+            float[] iq = Frequencies.SelectMany(f => Response(model, layers, orientation, 100 * f)).Select(v => (float)v).ToArray();
             for (int n = 0; n < 3; n++)
             {
                 file.Em(36000 + 0.1 * n, 1, iq);
@@ -77,6 +78,22 @@ namespace GemExport.Tests
                     Assert.InRange(row["Res_1"], 97, 103);
                     Assert.InRange(row["Res_2"], 9.7, 10.3);
                     Assert.InRange(row["Thk_1"], 1.94, 2.06);
+                    Assert.InRange(row["Misfit"], 0, 0.5);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheInversionFitsResistiveGroundFromTheWindowsStart()
+        {
+            string path = LayeredEarth(0, 1, 1000, 0, 0, 0);
+            Window.Run(w =>
+            {
+                w.Survey(2);
+                foreach (var row in Csv.Rows(w.Export(path)))
+                {
+                    Assert.InRange(row["Res_1"], 990, 1010);
+                    Assert.InRange(row["Res_3"], 990, 1010);
                     Assert.InRange(row["Misfit"], 0, 0.5);
                 }
             });
