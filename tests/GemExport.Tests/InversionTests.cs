@@ -37,10 +37,9 @@ namespace GemExport.Tests
             Assert.Equal(same[1], twoLayers[1], Math.Abs(same[1]) * 1e-9);
         }
 
-        // Samples made with the forward model, by default from 100 ohm-m over 10 ohm-m, top layer 2 m.
-        private static string LayeredEarth(int orientation, int layers = 2, params double[] model)
+        // Samples made with the forward model from the given earth.
+        private static string LayeredEarth(int orientation, int layers, params double[] model)
         {
-            model = model.Length > 0 ? model : new double[] { 100, 10, 2, 0, 0, 0, 0, 0 };
             Gpx file = new Gpx().Freqs(100, Frequencies);
             float[] iq = Frequencies.SelectMany(f => Response(model, layers, orientation, 100 * f)).Select(v => (float)v).ToArray();
             for (int n = 0; n < 3; n++)
@@ -56,7 +55,8 @@ namespace GemExport.Tests
         [InlineData(0, "0")]
         public void TheInversionFindsTheLayeredEarth(int orientation, string thicknessWeight)
         {
-            string path = LayeredEarth(orientation);
+            // 100 ohm-m over 10 ohm-m, top layer 2 m.
+            string path = LayeredEarth(orientation, 2, 100, 10, 2, 0, 0, 0, 0, 0);
             Window.Run(w =>
             {
                 w.Survey(2);
