@@ -124,7 +124,7 @@ class CGPS : IDisposable
             k = k0;
             *East = (Math.Pow(Alpha, 3) * thirdpower_ef_term * (1 - Tanlat_squared_term + e2_cubed_term) / 6 +
                     T * Alpha) * P * k + FE;
-            N = (M) * k + FN;
+            N = (M) * k + FN + (UTMHemisphere == (sbyte)'S' ? 10000000 : 0);
             *North = N;
             return (true);
         }

@@ -88,9 +88,8 @@ partial class EmEngine : IDisposable
                 total_sec = first_mdtime / 10000;
                 remainder = total_sec / 60;
                 calc_time = total_sec + (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * 100 - (remainder * 60));
-                first_mdtime = calc_time;
-                I_strg = "Time:" + (first_mdtime / 10000);
-                I_strg = I_strg + String.Format(":{0:00}-", ((first_mdtime / 100) % 100));
+                I_strg = "Time:" + (calc_time / 10000);
+                I_strg = I_strg + String.Format(":{0:00}-", ((calc_time / 100) % 100));
                 format = format + I_strg;
             }
         }
@@ -100,9 +99,8 @@ partial class EmEngine : IDisposable
             total_sec = last_mdtime / 10000;
             remainder = total_sec / 60;
             calc_time = total_sec + (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * 100 - (remainder * 60));
-            last_mdtime = calc_time;
-            I_strg = (last_mdtime / 10000).ToString();
-            I_strg = I_strg + String.Format(":{0:00},", ((last_mdtime / 100) % 100));
+            I_strg = (calc_time / 10000).ToString();
+            I_strg = I_strg + String.Format(":{0:00},", ((calc_time / 100) % 100));
             format = format + I_strg;
         }
 

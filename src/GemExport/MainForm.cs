@@ -207,6 +207,14 @@ namespace GemExport
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                this.toolStripStatusLabel1.Text = "Export Failed: " + e.Error.Message;
+            }
+            else if (e.Cancelled)
+            {
+                this.toolStripStatusLabel1.Text = "Export Aborted";
+            }
             this.GroupInversion.Enabled = true;
             this.buttonFileOpen.Enabled = true;
             this.buttonProcess.Text = "Export Data";

@@ -126,5 +126,22 @@ namespace GemExport.Tests
                 Assert.True(File.ReadAllLines(Path.ChangeExtension(path, ".csv")).Length < 1000);
             });
         }
+
+        [Fact]
+        public void AFailedExportIsReported()
+        {
+            string path = Survey();
+            File.Delete(path);
+            Window.Run(w =>
+            {
+                w.Survey(2);
+                w.Get<TextBox>("TextBoxFile").Text = path;
+                w.Get<Button>("buttonProcess").Enabled = true;
+                w.Click("buttonProcess");
+                w.Wait();
+                Assert.StartsWith("Export Failed: ", w.Status);
+                Assert.Equal("Export Data", w.Get<Button>("buttonProcess").Text);
+            });
+        }
     }
 }

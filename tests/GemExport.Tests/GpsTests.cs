@@ -91,5 +91,19 @@ namespace GemExport.Tests
                 Assert.StartsWith("Samples:50,GPS:12,Errors:1,", w.Get<Label>("labelSize").Text);
             });
         }
+
+        [Fact]
+        public void SouthernNorthingsCountFromTheFalseNorthing()
+        {
+            string path = new Gpx().Freqs(10, 45).Gga(100000, -45, -75, 2).Em(36000, 1, new float[] { 1, 2 }).Gga(100001, -45, -75, 2).Save();
+            Window.Run(w =>
+            {
+                w.Survey(0);
+                w.Set("InversionBox", false);
+                var row = Csv.Rows(w.Export(path)).Single();
+                Assert.Equal(500000, row["Easting"], 2);
+                Assert.Equal(5017049.60, row["Northing"], 2);
+            });
+        }
     }
 }
