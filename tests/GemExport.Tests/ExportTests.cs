@@ -109,9 +109,7 @@ namespace GemExport.Tests
             Window.Run(w =>
             {
                 w.Survey(2);
-                w.Get<TextBox>("TextBoxFile").Text = path;
-                w.Get<Button>("buttonProcess").Enabled = true;
-                w.Click("buttonProcess");
+                w.Press(path);
                 Assert.Equal("Abort Export", w.Get<Button>("buttonProcess").Text);
                 int percent = 0;
                 while (w.Form.backgroundWorker1.IsBusy && percent < 55)
@@ -135,9 +133,7 @@ namespace GemExport.Tests
             Window.Run(w =>
             {
                 w.Survey(2);
-                w.Get<TextBox>("TextBoxFile").Text = path;
-                w.Get<Button>("buttonProcess").Enabled = true;
-                w.Click("buttonProcess");
+                w.Press(path);
                 w.Wait();
                 Assert.StartsWith("Export Failed: ", w.Status);
                 Assert.Equal("Export Data", w.Get<Button>("buttonProcess").Text);

@@ -210,11 +210,17 @@ namespace GemExport.Tests
         // Exports the file as Export Data does and returns the CSV's lines.
         public string[] Export(string path)
         {
+            Press(path);
+            Wait();
+            return File.ReadAllLines(Path.ChangeExtension(path, ".csv"));
+        }
+
+        // Presses Export Data with the file named in the file box.
+        public void Press(string path)
+        {
             Get<TextBox>("TextBoxFile").Text = path;
             Get<Button>("buttonProcess").Enabled = true;
             Click("buttonProcess");
-            Wait();
-            return File.ReadAllLines(Path.ChangeExtension(path, ".csv"));
         }
 
         // Opens the file through Open File, answering the program's dialog as a user does.
