@@ -33,7 +33,7 @@ unsafe struct FrequencyStructure
     public fixed ushort Value[25];
 }
 
-// One GGA fix, laid out as cycleGPS copies it (design section 2).
+// One GGA fix, laid out as cycleGPS copies it.
 [StructLayout(LayoutKind.Explicit, Size = 120)]
 struct GPSData
 {
@@ -170,7 +170,7 @@ partial class EmEngine
         }
     }
 
-    // Grid position of a sample in Dead Reckoning (design section 3).
+    // Grid position of a sample in Dead Reckoning.
     unsafe private void DeadReckon(NEMStreamStructure* sample, uint* LineLengths)
     {
         double n = sample->Line < 200 ? LineLengths[sample->Line] : 0;
@@ -406,7 +406,7 @@ partial class EmEngine
         return value.ToString("F" + decimals, CultureInfo.InvariantCulture);
     }
 
-    // The header row (design section 4).
+    // The header row.
     public void WriteHeader(StreamWriter csv)
     {
         StringBuilder header = new StringBuilder(!GPSSurvey ? "X,Y" : OutputLatLong ? "Longitude,Latitude" : "Easting,Northing");

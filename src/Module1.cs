@@ -4,7 +4,7 @@ using System.Numerics;
 using System.Windows.Forms;
 
 // Settings that the window hands to the export, the conductivity factors and the layered-earth
-// inversion (design sections 5 and 7).
+// inversion.
 static class Module1
 {
     // Window settings; the initial values match the designer's initial controls.
@@ -29,7 +29,7 @@ static class Module1
     public static int UI_Corner;            // NW 0, NE 1, SW 2, SE 3
     public static int GeologyFilterSize;
 
-    // Inversion inputs and result (design section 7); StartPARM is the window's starting model.
+    // Inversion inputs and result; StartPARM is the window's starting model.
     public static int NGEM = 1;
     public static int NFREQ;
     public static int NLAY;
@@ -125,7 +125,7 @@ static class Module1
         kernelOrientation = orientation;
     }
 
-    // I and Q in ppm at every frequency for the model in parm (design section 7).
+    // I and Q in ppm at every frequency for the model in parm.
     public static void Forward(double[] parm, double[] inphase, double[] quadrature)
     {
         if (lambdaNodes == null || kernelSeparation != COILGEO[0] || kernelHeight != COILGEO[1] || kernelOrientation != (int)COILGEO[2])

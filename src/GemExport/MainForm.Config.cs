@@ -109,7 +109,7 @@ namespace GemExport
             return parts.Length == count;
         }
 
-        // Reads the coil geometry and the starting model into Module1 (design section 7).
+        // Reads the coil geometry and the starting model into Module1.
         private bool InversionConfig()
         {
             double separation, height;

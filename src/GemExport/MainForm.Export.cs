@@ -4,7 +4,7 @@ namespace GemExport
     using System.IO;
     using System.Windows.Forms;
 
-    // The export: a first pass over the .gpx file for its counts, then the CSV (design sections 1 and 4).
+    // The export: a first pass over the .gpx file for its counts, then the CSV.
     public partial class MainForm
     {
         public void BeginExport(int mode)

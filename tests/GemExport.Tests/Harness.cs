@@ -14,7 +14,7 @@ using Xunit;
 
 namespace GemExport.Tests
 {
-    // Writes .gpx packets as design section 1 lays them out, with their checksums.
+    // Writes .gpx packets as the sensor lays them out, with their checksums.
     public class Gpx
     {
         private readonly MemoryStream data = new MemoryStream();
