@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 class CGPS : IDisposable
 {
@@ -37,7 +36,6 @@ class CGPS : IDisposable
     //      North   :      output Latitude  in Grid units e.g. Meters if UTM
     //      East    :      output Longitude in Grid unit
     //
-    [return: MarshalAs(UnmanagedType.U1)]
     unsafe public bool ConvertLatLongToUTM(double Lat, double Long, double* North, double* East, sbyte quality)
     {
         double Alpha, T, V, alpha_x_e4power2, e2_cubed_term, k, M, N, P;
@@ -182,13 +180,13 @@ class CGPS : IDisposable
         this.e6 = Math.Pow(ecc, 6);
     }
 
-    public void SetOutputDeg([MarshalAs(UnmanagedType.U1)]bool type)
+    public void SetOutputDeg(bool type)
     {
         this.m_bOutputDEG = type;
     }
 
     #region IDisposable Support
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
         if (disposing)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 
 partial class EmEngine : IDisposable
@@ -105,7 +104,6 @@ partial class EmEngine : IDisposable
         }
 
 
-        GC.KeepAlive(this);   // sigh 
         return format;
     }
     //--------------------------------------------------
@@ -178,7 +176,6 @@ partial class EmEngine : IDisposable
             {
                 debug.Write("Checksum:{0}:", CheckSum((ushort*)a));
             }
-            GC.KeepAlive(this);
             return 0;
         }
 
@@ -375,7 +372,6 @@ partial class EmEngine : IDisposable
             ptr_result = FreqDescriptor;
             Module1.TAC_Setup(*(((Byte*)ptr_result) + 1), (UInt16*)((Byte*)ptr_result + 6), *(((Byte*)ptr_result) + 3));
         }
-        GC.KeepAlive(this);   // sigh 
         return 0;
     }
     //---------------------------------------
@@ -405,7 +401,6 @@ partial class EmEngine : IDisposable
             byte baseval = *(((Byte*)ptr_result) + 3);
             Module1.TAC_Setup(nfreq, (UInt16*)((Byte*)ptr_result + 6), baseval);
         }
-        GC.KeepAlive(this);   // sigh 
         return 0;
     }
 
@@ -717,7 +712,6 @@ partial class EmEngine : IDisposable
             } while (temp < (Module1.NFREQ * 2));
         }
         csv.Write(String.Format("\nERRPER={0},IREP={1},IOUT={2}\n", Module1.ERRPER, Module1.IREP, Module1.IOUT));
-        GC.KeepAlive(this);   // sigh
     }
     //--------------------------------------------------
     unsafe public void LinePacket(Byte* a)
@@ -734,7 +728,6 @@ partial class EmEngine : IDisposable
     {
     }
     // This function is only valid if ListEnd-1 has valid time (99% GPS)...true by construction of proc list.
-    [return: MarshalAs(UnmanagedType.U1)]
     bool TestProcessList()
     {
         //Used to test the size of the Processing list during Rollup mode processing
@@ -760,7 +753,6 @@ partial class EmEngine : IDisposable
         return true;
     }
     //-----------------------------------------------------------
-    [return: MarshalAs(UnmanagedType.U1)]
     bool TestAddList()
     {
         //Used to test the size of the add list during Rollup mode processing
@@ -783,7 +775,6 @@ partial class EmEngine : IDisposable
         return false;
     }
     //--------------------------------------------------
-    [return: MarshalAs(UnmanagedType.U1)]
     bool TestRemoveList()
     {
         //Used to test the size of the remove list during Rollup processing
@@ -961,7 +952,6 @@ partial class EmEngine : IDisposable
         {
             txt.Write(" }  ");
         }
-        GC.KeepAlive(this);   // sigh
     }
     //----------------------------------
 
@@ -990,7 +980,7 @@ partial class EmEngine : IDisposable
     }
     #region "IDisposable Support"
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
         if (disposing)
         {
@@ -1002,7 +992,6 @@ partial class EmEngine : IDisposable
     {
         Dispose(true);
         GC.SuppressFinalize(this);
-        GC.KeepAlive(this);
     }
     #endregion
 }

@@ -12,7 +12,6 @@ namespace GemExport
         {
             FileInfo fileInfo = new FileInfo(filename);
             long fileSize = fileInfo.Length;
-            GC.KeepAlive(this);
             return fileSize;
         }
 
@@ -124,13 +123,11 @@ namespace GemExport
             // Pumps pending messages so the resize and visibility changes are painted before the
             // handler returns.
             Application.DoEvents();
-            GC.KeepAlive(this);
         }
 
         private void starCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             Module1.UI_StarBlankGPS = this.starCheckBox.Checked;
-            GC.KeepAlive(this);
         }
 
         private void pictureBox2_Click(object sender, EventArgs e)
@@ -138,25 +135,21 @@ namespace GemExport
             this.ResizeWindow();
             this.debugBox.Visible = true;
             this.starCheckBox.Visible = true;
-            GC.KeepAlive(this);
         }
 
         private void debugBox_CheckedChanged(object sender, EventArgs e)
         {
             Module1.Packet_Debug = this.debugBox.Checked;
-            GC.KeepAlive(this);
         }
 
         private void latBox1_CheckedChanged(object sender, EventArgs e)
         {
             Module1.OutputLatLong = this.latBox1.Checked;
-            GC.KeepAlive(this);
         }
 
         private void MainForm_Activated(object sender, EventArgs e)
         {
             Application.DoEvents();
-            GC.KeepAlive(this);
         }
 
         private void InversionBox_CheckedChanged(object sender, EventArgs e)
@@ -202,7 +195,6 @@ namespace GemExport
             {
                 this.toolStripStatusLabel1.Text = text;
             }
-            GC.KeepAlive(this);
         }
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -218,7 +210,6 @@ namespace GemExport
             this.GroupInversion.Enabled = true;
             this.buttonFileOpen.Enabled = true;
             this.buttonProcess.Text = "Export Data";
-            GC.KeepAlive(this);
         }
 
         private void buttonFileOpen_Click(object sender, EventArgs e)
@@ -281,13 +272,11 @@ namespace GemExport
                 this.TextBoxFile.Text = "";
                 this.toolStripStatusLabel1.Text = "No File Selected";
             }
-            GC.KeepAlive(this);
         }
 
         private void buttonExit_Click(object sender, EventArgs e)
         {
             Application.Exit();
-            GC.KeepAlive(this);
         }
 
         private void buttonProcess_Click(object sender, EventArgs e)
@@ -342,7 +331,6 @@ namespace GemExport
                 }
             }
             Application.DoEvents();
-            GC.KeepAlive(this);
         }
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
@@ -353,7 +341,6 @@ namespace GemExport
             if (this.backgroundWorker1.CancellationPending == flag)
             {
                 e.Cancel = true;
-                GC.KeepAlive(this);
                 return;
             }
             // Runs on the worker thread, so anything BeginExport does to the form must go through
@@ -368,7 +355,6 @@ namespace GemExport
         private void checkBoxSupressEM_CheckedChanged(object sender, EventArgs e)
         {
             Module1.SupressEMData = this.checkBoxSupressEM.Checked;
-            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -398,7 +384,6 @@ namespace GemExport
         private void TempBox_CheckedChanged(object sender, EventArgs e)
         {
             Module1.OutputTemperature = this.TempBox.Checked;
-            GC.KeepAlive(this);
         }
 
         private void CoductivityBox_CheckedChanged(object sender, EventArgs e)
@@ -423,13 +408,11 @@ namespace GemExport
         private void MainForm_Load(object sender, EventArgs e)
         {
             this.CommentSymbol.SelectedIndex = (int)Module1.UI_CommentSymbol;
-            GC.KeepAlive(this);
         }
 
         private void CommentSymbol_SelectedIndexChanged(object sender, EventArgs e)
         {
             Module1.UI_CommentSymbol = (sbyte)this.CommentSymbol.SelectedIndex;
-            GC.KeepAlive(this);
         }
 
         private void GeologyBox_CheckedChanged(object sender, EventArgs e)
@@ -437,7 +420,6 @@ namespace GemExport
             Module1.FilterGeology = this.GeologyBox.Checked;
             this.textBoxGeology.Enabled = Module1.FilterGeology;
             this.labelGeology.Enabled = Module1.FilterGeology;
-            GC.KeepAlive(this);
         }
 
         private void textBoxGeology_TextChanged(object sender, EventArgs e)
@@ -458,7 +440,6 @@ namespace GemExport
                     this.textBoxGeology.ForeColor = red;
                 }
             }
-            GC.KeepAlive(this);
         }
 
         private void ServeyTypeBox_SelectedIndexChanged(object sender, EventArgs e)

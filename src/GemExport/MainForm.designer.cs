@@ -2,8 +2,6 @@ namespace GemExport
 {
     using System;
     using System.ComponentModel;
-    using System.Runtime.ExceptionServices;
-    using System.Runtime.InteropServices;
     using System.Windows.Forms;
 
     public partial class MainForm : Form
@@ -167,7 +165,6 @@ namespace GemExport
             {
                 components.Dispose();
             }
-            GC.KeepAlive(this);
         }
 
         private void InitializeComponent()
@@ -964,8 +961,7 @@ namespace GemExport
             this.PerformLayout();
         }
 
-        [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
