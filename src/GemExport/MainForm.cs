@@ -10,9 +10,7 @@ namespace GemExport
     {
         private long getFileSize(string filename)
         {
-            FileInfo fileInfo = new FileInfo(filename);
-            long fileSize = fileInfo.Length;
-            return fileSize;
+            return new FileInfo(filename).Length;
         }
 
         public MainForm()
@@ -79,23 +77,17 @@ namespace GemExport
                     break;
             }
             // The grid-layout group is usable only when positions are not taken from GPS.
-            this.groupBox2.Enabled = Module1.UI_GPSSurvey ? false : true;
+            this.groupBox2.Enabled = !Module1.UI_GPSSurvey;
             this.latBox1.Enabled = Module1.UI_GPSSurvey;
             this.UpdateImage();
         }
 
         private unsafe void ResizeWindow()
         {
-            IntPtr handle = this.Handle;
-            void* windowHandle = handle.ToPointer();
-            Point location;
-            location = this.Location;
-            int x = location.X;
-            location = this.Location;
-            int y = location.Y;
-            Size size;
-            size = this.Size;
-            int height = size.Height;
+            void* windowHandle = this.Handle.ToPointer();
+            int x = this.Location.X;
+            int y = this.Location.Y;
+            int height = this.Size.Height;
             // The window width switches between 403 (inversion panel hidden) and 760 (panel
             // shown). The x, y and height values are passed back unchanged, so only the width
             // moves.
@@ -158,7 +150,7 @@ namespace GemExport
             // Excluding EM columns is allowed only when a derived output exists. When it is
             // disabled, the flag is also cleared, so a hidden "exclude" setting never carries
             // over.
-            this.checkBoxSupressEM.Enabled = (this.InversionBox.Checked || this.CoductivityBox.Checked) ? true : false;
+            this.checkBoxSupressEM.Enabled = this.InversionBox.Checked || this.CoductivityBox.Checked;
             if (!this.checkBoxSupressEM.Enabled)
             {
                 Module1.SupressEMData = false;
@@ -175,17 +167,16 @@ namespace GemExport
             // builds.
             if (e.ProgressPercentage == 105)
             {
-                long size = this.fileSize;
-                if (size > 1048576L)
+                if (this.fileSize > 1048576L)
                 {
                     // Sizes round up by adding one whole unit, so 1 MB + 1 byte shows as "2MB" and
                     // exactly 1048576 bytes shows as "1025KB", because the test is strictly
                     // greater than.
-                    text += "," + (size / 1048576L + 1L) + "MB";
+                    text += "," + (this.fileSize / 1048576L + 1L) + "MB";
                 }
                 else
                 {
-                    text += "," + (size / 1024L + 1L) + "KB";
+                    text += "," + (this.fileSize / 1024L + 1L) + "KB";
                 }
                 this.labelSize.Text = text;
             }
@@ -214,11 +205,9 @@ namespace GemExport
 
         private void buttonFileOpen_Click(object sender, EventArgs e)
         {
-            string fileName;
-            long size;
+            string sizeText;
             Stream inputStream;
-            System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
-            this.openFileDialog1 = openFileDialog;
+            this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.openFileDialog1.InitialDirectory = this.WorkingDirectory;
             this.openFileDialog1.Filter = "Belmedor Binary (*.gpx)|*.gpx|All files (*.*)|*.*";
             this.openFileDialog1.FilterIndex = 1;
@@ -232,18 +221,16 @@ namespace GemExport
                     // the file opened and is closed right after.
                     this.fileSize = this.getFileSize(this.openFileDialog1.FileName);
                     inputStream.Close();
-                    fileName = "";
-                    fileName += " size:";
-                    size = this.fileSize;
-                    if (size > 1048576L)
+                    sizeText = " size:";
+                    if (this.fileSize > 1048576L)
                     {
-                        fileName += (size / 1048576L + 1L) + "MB";
+                        sizeText += (this.fileSize / 1048576L + 1L) + "MB";
                     }
                     else
                     {
-                        fileName += (size / 1024L + 1L) + "KB";
+                        sizeText += (this.fileSize / 1024L + 1L) + "KB";
                     }
-                    this.labelSize.Text = fileName;
+                    this.labelSize.Text = sizeText;
                     this.buttonProcess.Enabled = true;
                     this.TextBoxFile.Text = this.openFileDialog1.FileName;
                     this.toolStripStatusLabel1.Text = "Ready to Export";
@@ -281,12 +268,11 @@ namespace GemExport
 
         private void buttonProcess_Click(object sender, EventArgs e)
         {
-            bool flag = true;
             this.toolStripStatusLabel1.Text = "Exporting...";
             this.toolStripStatusLabel1.Invalidate();
             // While an export runs, the same button reads "Abort Export", so a second press asks
             // the worker to cancel instead of starting another run.
-            if (this.backgroundWorker1.IsBusy == flag)
+            if (this.backgroundWorker1.IsBusy)
             {
                 this.backgroundWorker1.CancelAsync();
             }
@@ -335,10 +321,9 @@ namespace GemExport
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            bool flag = true;
             // Cancellation is checked once, before the export starts. After BeginExport begins, an
             // abort takes effect only if BeginExport itself polls CancellationPending.
-            if (this.backgroundWorker1.CancellationPending == flag)
+            if (this.backgroundWorker1.CancellationPending)
             {
                 e.Cancel = true;
                 return;
@@ -389,7 +374,7 @@ namespace GemExport
         private void CoductivityBox_CheckedChanged(object sender, EventArgs e)
         {
             Module1.OutputConductivity = this.CoductivityBox.Checked;
-            this.checkBoxSupressEM.Enabled = (this.InversionBox.Checked || this.CoductivityBox.Checked) ? true : false;
+            this.checkBoxSupressEM.Enabled = this.InversionBox.Checked || this.CoductivityBox.Checked;
             if (!this.checkBoxSupressEM.Enabled)
             {
                 Module1.SupressEMData = false;
@@ -431,13 +416,11 @@ namespace GemExport
                 // set either way.
                 if (int.TryParse(this.textBoxGeology.Text, out value))
                 {
-                    Color defaultForeColor = Control.DefaultForeColor;
-                    this.textBoxGeology.ForeColor = defaultForeColor;
+                    this.textBoxGeology.ForeColor = Control.DefaultForeColor;
                 }
                 else
                 {
-                    Color red = Color.Red;
-                    this.textBoxGeology.ForeColor = red;
+                    this.textBoxGeology.ForeColor = Color.Red;
                 }
             }
         }
