@@ -38,11 +38,11 @@ class CGPS : IDisposable
     //
     unsafe public bool ConvertLatLongToUTM(double Lat, double Long, double* North, double* East, sbyte quality)
     {
-        double Alpha, T, V, alpha_x_e4power2, e2_cubed_term, k, M, N, P;
-        double Tanlat_squared_term, thirdpower_ef_term;
-        double Zone_Righthand_Meridian, longdif;
+        double Alpha, CosLat, SinLat, alpha_squared, ep2_cos2_term, M, P;
+        double Tanlat_squared_term, coslat_cubed;
+        double Zone_Central_Meridian, longdif;
         int Z;
-        double e4_3_term, e4d2_term;
+        double e4_3_term, e4_6_term;
         double e6_45_term;
 
         if ((Lat != 0) && (Long != 0))
@@ -72,33 +72,28 @@ class CGPS : IDisposable
                     {
                         UTMHemisphere = (sbyte)'S';
                     }
-                    if ((Z != UTMZoneNumber) || (UTMHemisphere != UTMHemisphere))
-                    {
-                        UTMZoneNumber = Z;
-                    }
+                    UTMZoneNumber = Z;
                     UTMZoneSet = true;
                 }
             }
-            Zone_Righthand_Meridian = (double)UTMZoneNumber * 6 - 183;
-            longdif = Long - Zone_Righthand_Meridian;
+            Zone_Central_Meridian = UTMZoneNumber * 6 - 183;
+            longdif = Long - Zone_Central_Meridian;
             Alpha = longdif / 57.29577951308232;
             Lat = Lat / 57.29577951308232;
 
-            alpha_x_e4power2 = (double)Alpha * (double)Alpha;
+            alpha_squared = Alpha * Alpha;
             Tanlat_squared_term = Math.Pow(Math.Tan(Lat), 2);
-            T = Math.Cos(Lat);					//  Cos latitude
-            thirdpower_ef_term = Math.Pow(T, 3);
-            e2_cubed_term = e2;
-            e2_cubed_term = Math.Pow(T, 2) * e2_cubed_term / (1 - e2_cubed_term);
-            V = Math.Sin(Lat);
-            P = a;
-            P = P / Math.Sqrt(1 - (Math.Pow(V, 2) * e2));
+            CosLat = Math.Cos(Lat);
+            coslat_cubed = Math.Pow(CosLat, 3);
+            ep2_cos2_term = Math.Pow(CosLat, 2) * e2 / (1 - e2);
+            SinLat = Math.Sin(Lat);
+            P = a / Math.Sqrt(1 - (Math.Pow(SinLat, 2) * e2));
             e4_3_term = e4 * (3);
-            e4d2_term = e4_3_term * (2);
+            e4_6_term = e4_3_term * (2);
             e6_45_term = e6 * 45 * 0.0009765625;
             M = (1 -
                 (e2 * (0.25)) -								// HALF
-                (e4d2_term * 0.0078125) -               // LNG4N1 
+                (e4_6_term * 0.0078125) -               // LNG4N1 
                 (e6 * 5 * 0.00390625)                  // LNG6N1
                 ) * Lat -
                 Math.Sin(Lat * 2) *                                // NLAT2
@@ -116,14 +111,12 @@ class CGPS : IDisposable
                 (e6 * 35 / 3072);                          // LNG6D3
             M = (M) * a +
                 (
-                (5 - Tanlat_squared_term + e2_cubed_term * 9) * (alpha_x_e4power2 * alpha_x_e4power2 * V * thirdpower_ef_term) / 24 +
-                (V * alpha_x_e4power2 * T * 0.5)
+                (5 - Tanlat_squared_term + ep2_cos2_term * 9) * (alpha_squared * alpha_squared * SinLat * coslat_cubed) / 24 +
+                (SinLat * alpha_squared * CosLat * 0.5)
                 ) * P;
-            k = k0;
-            *East = (Math.Pow(Alpha, 3) * thirdpower_ef_term * (1 - Tanlat_squared_term + e2_cubed_term) / 6 +
-                    T * Alpha) * P * k + FE;
-            N = (M) * k + FN + (UTMHemisphere == (sbyte)'S' ? 10000000 : 0);
-            *North = N;
+            *East = (Math.Pow(Alpha, 3) * coslat_cubed * (1 - Tanlat_squared_term + ep2_cos2_term) / 6 +
+                    CosLat * Alpha) * P * k0 + FE;
+            *North = (M) * k0 + FN + (UTMHemisphere == (sbyte)'S' ? 10000000 : 0);
             return (true);
         }
         else
@@ -172,12 +165,10 @@ class CGPS : IDisposable
         }
 
         this.a = this.Radius;
-        double ecc = this.Eccentricity;
-        this.e = ecc;
-        double ecc2 = ecc * ecc;
-        this.e2 = ecc2;
-        this.e4 = ecc2 * ecc2;
-        this.e6 = Math.Pow(ecc, 6);
+        this.e = this.Eccentricity;
+        this.e2 = this.e * this.e;
+        this.e4 = this.e2 * this.e2;
+        this.e6 = Math.Pow(this.e, 6);
     }
 
     public void SetOutputDeg(bool type)
