@@ -65,42 +65,36 @@ partial class EmEngine : IDisposable
     // ==============
     public String FetchTime()
     {
-        UInt32 total_sec;
-        UInt32 remainder;
         UInt32 calc_time;
 
         String format;
-        String I_strg;
+        String timeText;
 
         format = "";
 
         if (first_GPS_time != 0)
         {
-            I_strg = "Time:" + (first_GPS_time / 10000);
-            I_strg = I_strg + String.Format(":{0:00}-", ((first_GPS_time / 100) % 100));
-            format = format + I_strg;
+            timeText = "Time:" + (first_GPS_time / 10000);
+            timeText = timeText + String.Format(":{0:00}-", ((first_GPS_time / 100) % 100));
+            format = format + timeText;
         }
         else
         {
             if (first_mdtime != 0)
             {
-                total_sec = first_mdtime / 10000;
-                remainder = total_sec / 60;
-                calc_time = total_sec + (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * 100 - (remainder * 60));
-                I_strg = "Time:" + (calc_time / 10000);
-                I_strg = I_strg + String.Format(":{0:00}-", ((calc_time / 100) % 100));
-                format = format + I_strg;
+                calc_time = toTime(first_mdtime);
+                timeText = "Time:" + (calc_time / 10000);
+                timeText = timeText + String.Format(":{0:00}-", ((calc_time / 100) % 100));
+                format = format + timeText;
             }
         }
 
         if (last_mdtime != 0)
         {
-            total_sec = last_mdtime / 10000;
-            remainder = total_sec / 60;
-            calc_time = total_sec + (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * 100 - (remainder * 60));
-            I_strg = (calc_time / 10000).ToString();
-            I_strg = I_strg + String.Format(":{0:00},", ((calc_time / 100) % 100));
-            format = format + I_strg;
+            calc_time = toTime(last_mdtime);
+            timeText = (calc_time / 10000).ToString();
+            timeText = timeText + String.Format(":{0:00},", ((calc_time / 100) % 100));
+            format = format + timeText;
         }
 
 
@@ -110,12 +104,12 @@ partial class EmEngine : IDisposable
     public UInt32 toTime(UInt32 ms)
     {
         UInt32 total_sec;
-        UInt32 remainder;
+        UInt32 total_min;
 
         total_sec = ms / 10000;
-        remainder = total_sec / 60;
+        total_min = total_sec / 60;
 
-        return (((((total_sec / 3600) % 24) * 100) + (remainder % 60)) * (100)) - (remainder * 60) + total_sec;
+        return (((((total_sec / 3600) % 24) * 100) + (total_min % 60)) * (100)) - (total_min * 60) + total_sec;
     }
     //--------------------------------------------------
     public int ListSize(int start, int end)
@@ -159,7 +153,7 @@ partial class EmEngine : IDisposable
     {
         for (int count = 256 - position; count > 0; --count)
         {
-            *a = (Byte)(*(a + position));
+            *a = *(a + position);
             a++;
         }
     }
@@ -191,10 +185,10 @@ partial class EmEngine : IDisposable
             errorCount++;
         }
 
-        switch (*((Byte*)a + 3))
+        switch (*(a + 3))
         {
             case 5:
-                CurLine = (uint)*(int*)((Byte*)a + 12);
+                CurLine = (uint)*(int*)(a + 12);
                 LineDepth = 0;
                 if (Packet_Debug)
                 {
@@ -202,19 +196,19 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_LINE_CODE:{1}", *(((byte*)a) + 1), CurLine);
+                    debug.WriteLine("{0}:DSPCOM_LINE_CODE:{1}", *(a + 1), CurLine);
                 }
                 break;
 
             case 6:
-                Mark = *(int*)((Byte*)a + 8);
+                Mark = *(int*)(a + 8);
                 if (Packet_Debug)
                 {
                     printPacket(a, debug);
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_FID_CODE:{1}", *(((byte*)a) + 1), Mark);
+                    debug.WriteLine("{0}:DSPCOM_FID_CODE:{1}", *(a + 1), Mark);
                 }
                 break;
 
@@ -225,7 +219,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_HW_CODE", *(((byte*)a) + 1));
+                    debug.WriteLine("{0}:DSPCOM_HW_CODE", *(a + 1));
                 }
                 break;
 
@@ -236,7 +230,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_OPER_CODE", *(((byte*)a) + 1));
+                    debug.WriteLine("{0}:DSPCOM_OPER_CODE", *(a + 1));
                 }
                 break;
 
@@ -247,7 +241,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_EMBASE_CODE", *(((byte*)a) + 1));
+                    debug.WriteLine("{0}:DSPCOM_EMBASE_CODE", *(a + 1));
                 }
                 break;
 
@@ -258,7 +252,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_FREQS_CODE_OLD:{1}", *(((byte*)a) + 1), *(((Byte*)FreqDescriptor) + 1));
+                    debug.WriteLine("{0}:DSPCOM_FREQS_CODE_OLD:{1}", *(a + 1), *(((Byte*)FreqDescriptor) + 1));
                 }
                 break;
 
@@ -270,7 +264,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_NEM_DATA:{1}", *(((byte*)a) + 1), noOfBytes);
+                    debug.WriteLine("{0}:DSPCOM_NEM_DATA:{1}", *(a + 1), noOfBytes);
                 }
                 break;
 
@@ -281,7 +275,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_RT_DATA ", *(((byte*)a) + 1));
+                    debug.WriteLine("{0}:DSPCOM_RT_DATA ", *(a + 1));
                 }
                 RTPacket(a, b, csv, txt, convertGPS);
                 break;
@@ -293,7 +287,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.Write("{0}:DSPCOM_VERSION_DATA ", *(((byte*)a) + 1));
+                    debug.Write("{0}:DSPCOM_VERSION_DATA ", *(a + 1));
                 }
                 if (Packet_Debug)
                 {
@@ -308,7 +302,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_FREQS_CODE:{1}", *(((byte*)a) + 1), *(((Byte*)FreqDescriptor) + 1));
+                    debug.WriteLine("{0}:DSPCOM_FREQS_CODE:{1}", *(a + 1), *(((Byte*)FreqDescriptor) + 1));
                 }
                 break;
 
@@ -319,7 +313,7 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:DSPCOM_CORRS_CODE", *(((byte*)a) + 1));
+                    debug.WriteLine("{0}:DSPCOM_CORRS_CODE", *(a + 1));
                 }
                 break;
 
@@ -338,21 +332,21 @@ partial class EmEngine : IDisposable
                 }
                 if (Packet_Debug)
                 {
-                    debug.WriteLine("{0}:Unprocessed Packet Code 0x{1:X}", *(((byte*)a) + 1), *(((Byte*)a) + 3));
+                    debug.WriteLine("{0}:Unprocessed Packet Code 0x{1:X}", *(a + 1), *(a + 3));
                 }
                 break;
         }
 
         skippedBytes = 0;
-        return *(((Byte*)a) + 1);
+        return *(a + 1);
     }
     //---------------------------------------------------
     unsafe public SByte freqPacketDepricated(Byte* a)
     {
-        *((byte*)FreqDescriptor) = (byte)(*((SByte*)a + 8));
-        *(((Byte*)FreqDescriptor) + 1) = (byte)(*((SByte*)a + 9));
-        *(((Byte*)FreqDescriptor) + 3) = (byte)(*((SByte*)a + 10));
-        *(((Byte*)FreqDescriptor) + 4) = (byte)(*((SByte*)a + 11));
+        *((byte*)FreqDescriptor) = *(a + 8);
+        *(((Byte*)FreqDescriptor) + 1) = *(a + 9);
+        *(((Byte*)FreqDescriptor) + 3) = *(a + 10);
+        *(((Byte*)FreqDescriptor) + 4) = *(a + 11);
         *(((SByte*)FreqDescriptor) + 2) = 0;
 
         FrequencyStructure* ptr_result = FreqDescriptor;
@@ -363,13 +357,11 @@ partial class EmEngine : IDisposable
         }
         for (int counter = 6; numFreq > 0; numFreq--)
         {
-            *((ushort*)((Byte*)ptr_result + counter)) = (ushort)(*((Int16*)((Byte*)a + 6 + counter)));
+            *((ushort*)((Byte*)ptr_result + counter)) = (ushort)(*((Int16*)(a + 6 + counter)));
             counter += 2;
-            ptr_result = FreqDescriptor;
         }
         if (OutputConductivity == true)
         {
-            ptr_result = FreqDescriptor;
             Module1.TAC_Setup(*(((Byte*)ptr_result) + 1), (UInt16*)((Byte*)ptr_result + 6), *(((Byte*)ptr_result) + 3));
         }
         return 0;
@@ -377,10 +369,10 @@ partial class EmEngine : IDisposable
     //---------------------------------------
     unsafe public SByte freqPacket(Byte* a)
     {
-        *(((Byte*)FreqDescriptor) + 1) = (byte)(*((SByte*)a + 8));
-        *(((Byte*)FreqDescriptor) + 3) = (byte)(*((SByte*)a + 9));
-        *(((Byte*)FreqDescriptor) + 2) = (byte)(*((SByte*)a + 10));
-        *(((Byte*)FreqDescriptor) + 4) = (byte)(*((SByte*)a + 11));
+        *(((Byte*)FreqDescriptor) + 1) = *(a + 8);
+        *(((Byte*)FreqDescriptor) + 3) = *(a + 9);
+        *(((Byte*)FreqDescriptor) + 2) = *(a + 10);
+        *(((Byte*)FreqDescriptor) + 4) = *(a + 11);
 
         FrequencyStructure* ptr_result = FreqDescriptor;
         byte numFreq = *(((Byte*)ptr_result) + 1);
@@ -390,13 +382,11 @@ partial class EmEngine : IDisposable
         }
         for (int counter = 6; numFreq > 0; --numFreq)
         {
-            *((ushort*)((Byte*)ptr_result + counter)) = (ushort)(*((Int16*)(counter + ((Byte*)a + 10))));
+            *((ushort*)((Byte*)ptr_result + counter)) = (ushort)(*((Int16*)(counter + (a + 10))));
             counter += 2;
-            ptr_result = FreqDescriptor;
         }
         if (OutputConductivity == true)
         {
-            ptr_result = FreqDescriptor;
             byte nfreq = *(((Byte*)ptr_result) + 1);
             byte baseval = *(((Byte*)ptr_result) + 3);
             Module1.TAC_Setup(nfreq, (UInt16*)((Byte*)ptr_result + 6), baseval);
@@ -407,7 +397,7 @@ partial class EmEngine : IDisposable
     //-------------------------------------
     unsafe public int PreRunPacket(Byte* a, Byte* b, uint* LineLengths, CGPS convertGPS)
     {
-        uint temp_line;
+        uint sample_time;
         int temp;
         uint line_number;
         if (*a != 0x47)
@@ -422,7 +412,7 @@ partial class EmEngine : IDisposable
         {
             errorCount++;
         }
-        switch (*((Byte*)a + 3))
+        switch (*(a + 3))
         {
             case 26:
                 freqPacketDepricated(a);
@@ -445,17 +435,17 @@ partial class EmEngine : IDisposable
 
             case 32:
                 PreSampleCount++;
-                temp_line = (uint)(*(int*)((Byte*)a + 8));
-                LastTime = temp_line;
+                sample_time = (uint)(*(int*)(a + 8));
+                LastTime = sample_time;
                 if (first_mdtime == 0)
                 {
-                    first_mdtime = temp_line;
+                    first_mdtime = sample_time;
                 }
-                last_mdtime = (UInt32)LastTime;
-                temp = *((Byte*)a + 23);
+                last_mdtime = LastTime;
+                temp = *(a + 23);
                 if (temp != 0)
                 {
-                    CurLine = (uint)*(((byte*)a) + 22);
+                    CurLine = (uint)*(a + 22);
                     num_frequencies = temp;
                 }
                 line_number = CurLine;
@@ -615,18 +605,18 @@ partial class EmEngine : IDisposable
 
             case 80:
                 PreSampleCount++;
-                temp_line = (uint)(*(int*)((Byte*)a + 8));
-                LastTime = temp_line;
+                sample_time = (uint)(*(int*)(a + 8));
+                LastTime = sample_time;
                 if (first_mdtime == 0)
                 {
-                    first_mdtime = temp_line;
+                    first_mdtime = sample_time;
                 }
-                last_mdtime = (UInt32)LastTime;
-                temp = *((Byte*)a + 31);
+                last_mdtime = LastTime;
+                temp = *(a + 31);
                 if (temp != 0)
                 {
                     num_frequencies = temp;
-                    CurLine = (uint)*(((Byte*)a) + 30);
+                    CurLine = (uint)*(a + 30);
                 }
                 line_number = CurLine;
                 if (line_number < 200)
@@ -636,7 +626,7 @@ partial class EmEngine : IDisposable
                 break;
         }
         skippedBytes = 0;
-        return *(((Byte*)a) + 1); ;
+        return *(a + 1);
     }
     //---------------------------------------------------
     unsafe public void OutputInversionData(StreamWriter csv)
@@ -649,7 +639,7 @@ partial class EmEngine : IDisposable
         {
             do
             {
-                csv.Write(String.Format("{0},", Module1.daFREQ[temp * sizeof(double) / 8]));
+                csv.Write(String.Format("{0},", Module1.daFREQ[temp]));
                 temp++;
             } while (temp < Module1.NFREQ);
         }
@@ -658,7 +648,7 @@ partial class EmEngine : IDisposable
         temp = 0;
         do
         {
-            csv.Write(String.Format("{0},", Module1.COILGEO[temp / 8]));
+            csv.Write(String.Format("{0},", Module1.COILGEO[temp / sizeof(double)]));
             temp = temp + sizeof(double);
         } while (temp < (5 * sizeof(double)));
         csv.Write("\nPARM ");
@@ -667,7 +657,7 @@ partial class EmEngine : IDisposable
         {
             do
             {
-                csv.Write(String.Format("{0},", Module1.PARM[temp * sizeof(double) / 8]));
+                csv.Write(String.Format("{0},", Module1.PARM[temp]));
                 temp++;
             } while (temp < (Module1.NLAY * 4));
         }
@@ -677,7 +667,7 @@ partial class EmEngine : IDisposable
         {
             do
             {
-                csv.Write(String.Format("{0},", Module1.PARW[temp * sizeof(double) / 8]));
+                csv.Write(String.Format("{0},", Module1.PARW[temp]));
                 temp++;
             } while (temp < (Module1.NLAY * 4));
         }
@@ -687,7 +677,7 @@ partial class EmEngine : IDisposable
         {
             do
             {
-                csv.Write(String.Format("{0},", Module1.PPMR[temp * sizeof(double) / 8]));
+                csv.Write(String.Format("{0},", Module1.PPMR[temp]));
                 temp++;
             } while (temp < Module1.NFREQ);
         }
@@ -697,7 +687,7 @@ partial class EmEngine : IDisposable
         {
             do
             {
-                csv.Write(String.Format("{0},", Module1.PPMQ[temp * sizeof(double) / 8]));
+                csv.Write(String.Format("{0},", Module1.PPMQ[temp]));
                 temp++;
             } while (temp < Module1.NFREQ);
         }
@@ -707,7 +697,7 @@ partial class EmEngine : IDisposable
         {
             do
             {
-                csv.Write(String.Format("{0},", Module1.DATAW[temp * sizeof(double) / 8]));
+                csv.Write(String.Format("{0},", Module1.DATAW[temp]));
                 temp++;
             } while (temp < (Module1.NFREQ * 2));
         }
@@ -716,13 +706,13 @@ partial class EmEngine : IDisposable
     //--------------------------------------------------
     unsafe public void LinePacket(Byte* a)
     {
-        CurLine = (UInt32)(*(int*)((Byte*)a + 12));
+        CurLine = (UInt32)(*(int*)(a + 12));
 
         LineDepth = 0;
     }
     unsafe public void MarkPacket(Byte* a)
     {
-        Mark = (*(int*)((Byte*)a + 8));
+        Mark = (*(int*)(a + 8));
     }
     unsafe public void TempPacket(Byte* a)
     {
@@ -742,7 +732,7 @@ partial class EmEngine : IDisposable
                 }
                 if (q <= 0)
                 {
-                    if ((ListEnd - ListStart < 0 ? ListEnd - ListStart + 4000 : ListEnd - ListStart) > (int)1500)
+                    if (ListSize(ListStart, ListEnd) > 1500)
                     {
                         return true;
                     }
@@ -756,7 +746,7 @@ partial class EmEngine : IDisposable
     bool TestAddList()
     {
         //Used to test the size of the add list during Rollup mode processing
-        if ((ListAdd - ListStart < 0 ? ListAdd - ListStart + 4000 : ListAdd - ListStart) <= 0)
+        if (ListAddSize() <= 0)
         {
             return (true);
         }
@@ -767,7 +757,7 @@ partial class EmEngine : IDisposable
         }
         if (q < GeologyFilterSize)
         {
-            if ((ListAdd - ListStart < 0 ? ListAdd - ListStart + 4000 : ListAdd - ListStart) < (int)1500)
+            if (ListAddSize() < 1500)
             {
                 return (true);
             }
@@ -778,7 +768,7 @@ partial class EmEngine : IDisposable
     bool TestRemoveList()
     {
         //Used to test the size of the remove list during Rollup processing
-        if ((ListStart - ListRemove < 0 ? ListStart - ListRemove + 4000 : ListStart - ListRemove) >= (int)1500)
+        if (ListRemoveSize() >= 1500)
         {
             return true;
         }
@@ -798,11 +788,11 @@ partial class EmEngine : IDisposable
     // Byte-by-byte conversion to double 
     unsafe private double strToDouble(Byte* a, int* position)
     {
-        double result;
+        double digitWeight;
         Byte ch;
         double temp = 0;
-        result = 1;
-        double pos = 10;
+        digitWeight = 1;
+        double valueScale = 10;
         int next;
         SByte exit;
         for (exit = 0; exit == 0; )
@@ -813,15 +803,15 @@ partial class EmEngine : IDisposable
             {
                 if (ch == '.')
                 {
-                    result = 0.1;
-                    pos = 1;
+                    digitWeight = 0.1;
+                    valueScale = 1;
                 }
-                else if ((Byte)(ch + '\xd0') <= 9)
+                else if (ch >= '0' && ch <= '9')
                 {
-                    temp = ((ch - 48) * result + pos * temp);
-                    if (result != 1)
+                    temp = ((ch - 48) * digitWeight + valueScale * temp);
+                    if (digitWeight != 1)
                     {
-                        result = result / 10;
+                        digitWeight = digitWeight / 10;
                     }
                 }
                 else
@@ -849,7 +839,7 @@ partial class EmEngine : IDisposable
             ch = (SByte)(*(next + a));
             if (ch != '-')
             {
-                if ((Byte)(ch + '\xd0') <= 9)
+                if (ch >= '0' && ch <= '9')
                 {
                     temp = ch + temp * 10 - 48;
                 }
@@ -877,11 +867,11 @@ partial class EmEngine : IDisposable
             ch = (SByte)(*ptr);
             if (ch != '-')
             {
-                if ((Byte)(ch + '\xd0') <= 9)
+                if (ch >= '0' && ch <= '9')
                 {
-                    temp = (temp - 3) * 16 + ch;
+                    temp = temp * 16 + ch - 48;
                 }
-                else if ((Byte)(ch + 191) <= 5)
+                else if (ch >= 'A' && ch <= 'F')
                 {
                     temp = ch + temp * 16 - 55;
                 }
@@ -920,16 +910,16 @@ partial class EmEngine : IDisposable
         {
             result = (*(a + count));
         }
-        result = (uint)(low + high + result);
-        uint result1 = (result >> 16);
-        if (0 != result1)
+        result = low + high + result;
+        uint carry = (result >> 16);
+        if (0 != carry)
         {
             do
             {
-                result = (uint)(result & 0xffff) + result1;
-                result1 = result >> 16;
+                result = (result & 0xffff) + carry;
+                carry = result >> 16;
             }
-            while (0 != result1);
+            while (0 != carry);
         }
         return (UInt16)~result;
     }
