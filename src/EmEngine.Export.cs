@@ -114,7 +114,7 @@ partial class EmEngine
         if (Packet_Debug)
         {
             printPacket(a, debug);
-            debug.WriteLine("{0}:DSPCOM_TAC_DATA:{1}", *(((byte*)a) + 1), 32 + 8 * num_frequencies);
+            debug.WriteLine("{0}:DSPCOM_TAC_DATA:{1}", *(a + 1), 32 + 8 * num_frequencies);
         }
     }
 
