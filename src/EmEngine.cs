@@ -398,7 +398,7 @@ partial class EmEngine : IDisposable
     unsafe public int PreRunPacket(Byte* a, Byte* b, uint* LineLengths, CGPS convertGPS)
     {
         uint sample_time;
-        int temp;
+        int freq_count;
         uint line_number;
         if (*a != 0x47)
         {
@@ -442,11 +442,11 @@ partial class EmEngine : IDisposable
                     first_mdtime = sample_time;
                 }
                 last_mdtime = LastTime;
-                temp = *(a + 23);
-                if (temp != 0)
+                freq_count = *(a + 23);
+                if (freq_count != 0)
                 {
                     CurLine = (uint)*(a + 22);
-                    num_frequencies = temp;
+                    num_frequencies = freq_count;
                 }
                 line_number = CurLine;
                 if (line_number < 200)
@@ -612,10 +612,10 @@ partial class EmEngine : IDisposable
                     first_mdtime = sample_time;
                 }
                 last_mdtime = LastTime;
-                temp = *(a + 31);
-                if (temp != 0)
+                freq_count = *(a + 31);
+                if (freq_count != 0)
                 {
-                    num_frequencies = temp;
+                    num_frequencies = freq_count;
                     CurLine = (uint)*(a + 30);
                 }
                 line_number = CurLine;

@@ -237,10 +237,10 @@ namespace GemExport
                     string fullpath = this.openFileDialog1.FileName;
                     // Strips the file name but keeps the trailing directory separator of the
                     // platform. Example: "C:\data\run.gpx" has length 15 and its last separator at
-                    // 7, so reverse_1 = 1 - 15 + 7 = -7 and Substring(0, 8) gives "C:\data\". A path
+                    // 7, so nameOffset = 1 - 15 + 7 = -7 and Substring(0, 8) gives "C:\data\". A path
                     // with no separator gives LastIndexOf = -1, so the directory becomes "".
-                    int reverse_1 = 1 - fullpath.Length + fullpath.LastIndexOf(Path.DirectorySeparatorChar);
-                    this.WorkingDirectory = fullpath.Substring(0, fullpath.Length + reverse_1);
+                    int nameOffset = 1 - fullpath.Length + fullpath.LastIndexOf(Path.DirectorySeparatorChar);
+                    this.WorkingDirectory = fullpath.Substring(0, fullpath.Length + nameOffset);
                 }
                 else
                 {
